@@ -227,6 +227,7 @@ namespace XMMExporter
 
             _tvSeriesEpisodeAdapter = new SQLiteDataAdapter("Select * from Local_Episodes order by SeriesId, SeasonIndex, EpisodeIndex", myConnection);
             new SQLiteCommandBuilder(_tvSeriesEpisodeAdapter);
+            _tvSeriesEpisodeAdapter.AcceptChangesDuringFill = false;
             _tvSeriesEpisodeAdapter.Fill(tvSeriesEpisodeDataSet);
 
             _tvSeriesOnlineEpisodeAdapter = new SQLiteDataAdapter("Select * from Online_Episodes order by SeriesId, SeasonIndex, EpisodeIndex", myConnection);
@@ -251,7 +252,8 @@ namespace XMMExporter
             // create and index statements go in a single call.
             SQLiteCommand cmd = new SQLiteCommand(myConnection);
 
-            // As the adapters does not seem to reset existing records, do it here
+            // local_episodes is created anew. RetrieveTvSeries keeps the rows it read as new rows,
+            // so Update writes them back along with the added ones.
             String cmdText = "DROP TABLE local_episodes;";
             // CompositeID is the primary key, so two added episode rows with the same composite id
             // make the insert fail.
@@ -348,7 +350,7 @@ namespace XMMExporter
             int nextId = -1;
             if (dataset.Tables[0].Rows.Count != 0)
             {
-                nextId = (int)dataset.Tables[0].Rows[0][""];
+                nextId = (int)dataset.Tables[0].Rows[0]["Id"];
                 nextId--;
             }
             return nextId;
@@ -693,7 +695,8 @@ namespace XMMExporter
                             onSDr["WatchedFileTimeStamp"] = 0;
                             onSDr["UnwatchedItems"] = 0;
 
-                            localSeriesDataSet.Tables[0].Rows.Add(sDr);
+                            // At the top, so that GetNextFreeId finds the smallest id in row 0.
+                            localSeriesDataSet.Tables[0].Rows.InsertAt(sDr, 0);
                             onlineSeriesDataSet.Tables[0].Rows.Add(onSDr);
                         }
 

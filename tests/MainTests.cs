@@ -85,13 +85,13 @@ namespace XMMExporter.Tests
         /// <summary>
         /// Sets the boxes as the dialogs would, presses Export and waits until both workers are done.
         /// </summary>
-        /// <returns>The movie status as it read right after the press.</returns>
+        /// <returns>The movie and series statuses as they read right after the press.</returns>
         private string Export(string movieDatabase, string output)
         {
             Find<TextBox>("txtEmmDatabase").Text = movieDatabase;
             Find<TextBox>("txtXmlExportLocation").Text = output;
             Find<Button>("btnExportEmmDatabase").PerformClick();
-            string status = Find<Label>("lblExportMoviesStatus").Text;
+            string status = Find<Label>("lblExportMoviesStatus").Text + " " + Find<Label>("lblExportSeriesStatus").Text;
             Stopwatch watch = Stopwatch.StartNew();
             while (Find<Label>("lblExportMoviesStatus").Text != "Done ..." || Find<Label>("lblExportSeriesStatus").Text != "Done ...")
             {
@@ -121,7 +121,7 @@ namespace XMMExporter.Tests
             CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("de-DE");
             try
             {
-                Assert.Equal("Exporting 2 movies ...", Export(MakeMovieDatabase(TwoMovies), Path.Combine(_folder, "out")));
+                Assert.Equal("Exporting 2 movies ... Done ...", Export(MakeMovieDatabase(TwoMovies), Path.Combine(_folder, "out")));
             }
             finally
             {
@@ -166,9 +166,59 @@ namespace XMMExporter.Tests
         [Fact]
         public void ExportWithoutDatabaseOrMoviesWritesNothing()
         {
-            Assert.Equal("No movies found.", Export("", Path.Combine(_folder, "out")));
-            Assert.Equal("No movies found.", Export(MakeMovieDatabase(""), Path.Combine(_folder, "out")));
+            Assert.Equal("No movies found. Done ...", Export("", Path.Combine(_folder, "out")));
+            Assert.Equal("No movies found. Done ...", Export(MakeMovieDatabase(""), Path.Combine(_folder, "out")));
             Assert.False(Directory.Exists(Path.Combine(_folder, "out")));
+        }
+
+        [Fact]
+        public void SeriesExportAddsTheMissingRowsAndKeepsTheOldOnes()
+        {
+            string tvSeries = Path.Combine(_folder, "TVSeriesDatabase4.db3");
+            Execute(tvSeries,
+                "CREATE TABLE Local_Series (ID Int PRIMARY KEY, Parsed_Name String, ScanIgnore Int, DuplicateLocalName Int, Hidden Int);" +
+                "CREATE TABLE Online_Series (ID Int PRIMARY KEY, Pretty_Name String, SortName String, OnlineDataImported Int, BannersDownloaded Int, HasLocalFiles Int, HasLocalFiles_Temp Int, GetEpisodesTimeStamp Int, UpdateBannersTimeStamp Int, WatchedFileTimeStamp Int, UnwatchedItems Int);" +
+                "CREATE TABLE Season (ID String PRIMARY KEY, SeriesID Int, SeasonIndex Int, HasLocalFiles Int, HasLocalFilesTemp Int, HasOnlineEpisodes Int, HasOnlineEpisodesTemp Int, Hidden Int, UnwatchedItems Int);" +
+                "CREATE TABLE Local_Episodes (EpisodeFilename String, CompositeID String PRIMARY KEY, SeriesID Int, SeasonIndex Int, EpisodeIndex Int, LocalEpisodeName String, LocalImportProcessed Int, AvailableSubtitles String, CompositeID2 String, EpisodeIndex2 Int, videoWidth Int, videoHeight Int, localPlaytime String, ext String, Removable String, StopTime String);" +
+                "CREATE TABLE Online_Episodes (CompositeID String PRIMARY KEY, SeriesID Int, SeasonIndex Int, EpisodeIndex Int, EpisodeID Int, Watched Int, OnlineDataImported Int, Hidden Int, DownloadPending Int);" +
+                "INSERT INTO Local_Series (ID, Parsed_Name) VALUES (5, 'Old Show');" +
+                "INSERT INTO Online_Series (ID, Pretty_Name) VALUES (5, 'Old Show');" +
+                "INSERT INTO Season (ID, SeriesID, SeasonIndex) VALUES ('5_s1', 5, 1);" +
+                "INSERT INTO Local_Episodes (EpisodeFilename, CompositeID, SeriesID, SeasonIndex, EpisodeIndex) VALUES ('old1.avi', '5_1x1', 5, 1, 1);" +
+                "INSERT INTO Online_Episodes (CompositeID, SeriesID, SeasonIndex, EpisodeIndex) VALUES ('5_1x1', 5, 1, 1);");
+            string movies = MakeMovieDatabase(
+                "INSERT INTO TVSeriesMain VALUES (1, 'New Show');" +
+                "INSERT INTO TVSeriesMain VALUES (2, 'Old Show');" +
+                "INSERT INTO TVSeriesMain VALUES (3, 'Third Show');" +
+                "INSERT INTO Episodes VALUES (1, 1, 1, 'Pilot', 'pilot.mkv');" +
+                "INSERT INTO Episodes VALUES (1, 1, 2, 'Second', 'second.avi');" +
+                "INSERT INTO Episodes VALUES (2, 1, 2, 'Old Second', 'old2.avi');" +
+                "INSERT INTO Episodes VALUES (3, 2, 1, 'Other', 'other');");
+            Find<CheckBox>("chbExportSeries").Checked = true;
+            Find<TextBox>("txtMpTvSeriesDatabasePath").Text = tvSeries;
+
+            Assert.Equal("No movies found. Exporting 4 episodes ...", Export(movies, ""));
+            Assert.Equal(4, Find<ProgressBar>("prbExportSeries").Value);
+
+            Assert.Equal(1, Count(tvSeries, "SELECT count(*) FROM Local_Series WHERE ID = 4 AND Parsed_Name = 'New Show'"));
+            Assert.Equal(1, Count(tvSeries, "SELECT count(*) FROM Online_Series WHERE ID = 4 AND Pretty_Name = 'New Show'"));
+            Assert.Equal(1, Count(tvSeries, "SELECT count(*) FROM Season WHERE ID = '4_s1' AND SeriesID = 4"));
+            Assert.Equal(1, Count(tvSeries, "SELECT count(*) FROM Local_Episodes WHERE CompositeID = '4_1x1' AND ext = 'mkv' AND LocalEpisodeName = 'Pilot'"));
+            Assert.Equal(1, Count(tvSeries, "SELECT count(*) FROM Local_Episodes WHERE CompositeID = '4_1x2' AND ext = 'avi'"));
+            Assert.Equal(1, Count(tvSeries, "SELECT count(*) FROM Local_Episodes WHERE CompositeID = '5_1x2' AND EpisodeFilename = 'old2.avi'"));
+            // A second new series takes the next id down; a file name without a dot is its own ext.
+            Assert.Equal(1, Count(tvSeries, "SELECT count(*) FROM Local_Series WHERE ID = 3 AND Parsed_Name = 'Third Show'"));
+            Assert.Equal(1, Count(tvSeries, "SELECT count(*) FROM Local_Episodes WHERE CompositeID = '3_2x1' AND ext = 'other'"));
+            Assert.Equal(1, Count(tvSeries, "SELECT count(*) FROM Local_Episodes WHERE CompositeID = '5_1x1' AND EpisodeFilename = 'old1.avi'"));
+            Assert.Equal(4, Count(tvSeries, "SELECT count(*) FROM Online_Episodes WHERE CompositeID IN ('4_1x1', '4_1x2', '5_1x2', '3_2x1')"));
+
+            // A second export of the same data adds no row.
+            Export(movies, "");
+            Assert.Equal(3, Count(tvSeries, "SELECT count(*) FROM Local_Series"));
+            Assert.Equal(3, Count(tvSeries, "SELECT count(*) FROM Online_Series"));
+            Assert.Equal(3, Count(tvSeries, "SELECT count(*) FROM Season"));
+            Assert.Equal(5, Count(tvSeries, "SELECT count(*) FROM Local_Episodes"));
+            Assert.Equal(5, Count(tvSeries, "SELECT count(*) FROM Online_Episodes"));
         }
     }
 }
