@@ -240,7 +240,6 @@ namespace XMMExporter
             this.groupBox2.TabIndex = 13;
             this.groupBox2.TabStop = false;
             this.groupBox2.Text = "Series";
-            this.groupBox2.Visible = false;
             // 
             // btnSelectMpTvSeriesDatabase
             // 

@@ -801,8 +801,7 @@ namespace XMMExporter
         {
             chbExportMovies.Checked = true;
             chbExportSeries.Checked = false;
-            // Series export is off at load, and its group box is hidden in the designer, so only
-            // the movie export can be chosen as shown.
+            // Series export is off at load; the user checks it in the Series group.
             txtMpTvSeriesDatabasePath.Text = @"C:\ProgramData\Team MediaPortal\MediaPortal\database\TVSeriesDatabase4.db3";
         }
     }

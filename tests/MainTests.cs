@@ -103,12 +103,14 @@ namespace XMMExporter.Tests
         }
 
         [Fact]
-        public void StartShowsTheMovieExportWithItsTexts()
+        public void StartShowsTheMovieAndSeriesExportWithTheirTexts()
         {
             Assert.Equal("eXtreme Movie Manager XML Exporter", _form.Text);
             Assert.True(Find<CheckBox>("chbExportMovies").Checked);
             Assert.True(Find<RadioButton>("rdbAMCCompliant").Checked);
             Assert.False(Find<RadioButton>("rdbXMMCompliant").Checked);
+            Assert.True(Find<GroupBox>("groupBox2").Visible);
+            Assert.False(Find<CheckBox>("chbExportSeries").Checked);
             Assert.Contains("database", Find<Label>("label6").Text);
             Assert.Contains("Ant Movie Catalog", Find<Label>("label4").Text);
             Assert.Contains("TV Series database", Find<Label>("label5").Text);
