@@ -143,10 +143,15 @@ namespace XMMExporter
             DataSet myDataSet = new DataSet();
             OleDbDataAdapter myOleDbDataAdapter = new OleDbDataAdapter("Select * from Movies order by MovieID", myConnection);
 
-            myOleDbDataAdapter.Fill(myDataSet);
-
-            // The filled DataSet is used after the connection is closed.
-            myConnection.Close();
+            try
+            {
+                myOleDbDataAdapter.Fill(myDataSet);
+            }
+            finally
+            {
+                // The filled DataSet is used after the connection is closed.
+                myConnection.Close();
+            }
 
             // no movies got found
             if (myDataSet.Tables[0].Rows.Count == 0)
@@ -178,9 +183,14 @@ namespace XMMExporter
             OleDbDataAdapter myOleDbDataAdapter = new OleDbDataAdapter("Select * from Episodes inner join TVSeriesMain on Episodes.SerieID = TVSeriesMain.SerieID" +
                 " order by Episodes.SerieID, Episodes.EpisodeID", myConnection);
 
-            myOleDbDataAdapter.Fill(myDataSet);
-
-            myConnection.Close();
+            try
+            {
+                myOleDbDataAdapter.Fill(myDataSet);
+            }
+            finally
+            {
+                myConnection.Close();
+            }
 
             // no episodes got found
             if (myDataSet.Tables[0].Rows.Count == 0)
@@ -292,6 +302,7 @@ namespace XMMExporter
                     prbExportMovies.Minimum = 1;
                     prbExportMovies.Step = 1;
                     prbExportMovies.Maximum = rowNumber;
+                    prbExportMovies.Value = prbExportMovies.Minimum;
                     lblExportMoviesStatus.Text = String.Format("Exporting {0} movies ...", rowNumber);
                 }
                 else
@@ -324,6 +335,7 @@ namespace XMMExporter
                     prbExportSeries.Minimum = 1;
                     prbExportSeries.Step = 1;
                     prbExportSeries.Maximum = rowNumber;
+                    prbExportSeries.Value = prbExportSeries.Minimum;
                     lblExportSeriesStatus.Text = String.Format("Exporting {0} episodes ...", rowNumber);
                 }
                 else
@@ -479,7 +491,7 @@ namespace XMMExporter
 
                                     if (input != String.Empty && output != String.Empty)
                                     {
-                                        if (input.Contains(";") || dr[input] != null )
+                                        if (input.Contains(";") || dr.Table.Columns.Contains(input))
                                         {
                                             string text = String.Empty;
                                             switch(input)
@@ -618,8 +630,9 @@ namespace XMMExporter
 
         private void bgwMovies_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
 		{
-            // This also runs when the movie export was unchecked or found nothing.
-            lblExportMoviesStatus.Text = "Done ...";
+            // This also runs when the movie export was unchecked or found nothing, and when the
+            // worker threw, whose error is shown instead.
+            lblExportMoviesStatus.Text = e.Error == null ? "Done ..." : "Error: " + e.Error.Message;
         }
 
         #endregion
@@ -793,7 +806,7 @@ namespace XMMExporter
 
         private void bgwSeries_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            lblExportSeriesStatus.Text = "Done ...";
+            lblExportSeriesStatus.Text = e.Error == null ? "Done ..." : "Error: " + e.Error.Message;
         }
         #endregion
 

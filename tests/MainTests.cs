@@ -82,6 +82,12 @@ namespace XMMExporter.Tests
             "INSERT INTO Movies VALUES (2, 'Second', 2001, 'Dir B', 'Drama', '', 95, '', '', 'Plot B', '');" +
             "INSERT INTO Movies VALUES (1, 'First', 1999, 'Dir A', 'Action', 'Thriller', 120, '7,5', 'A|B§C|D', 'Plot A', 'first.jpg');";
 
+        private bool Running(string label)
+        {
+            string text = Find<Label>(label).Text;
+            return text != "Done ..." && !text.StartsWith("Error: ");
+        }
+
         /// <summary>
         /// Sets the boxes as the dialogs would, presses Export and waits until both workers are done.
         /// </summary>
@@ -93,7 +99,7 @@ namespace XMMExporter.Tests
             Find<Button>("btnExportEmmDatabase").PerformClick();
             string status = Find<Label>("lblExportMoviesStatus").Text + " " + Find<Label>("lblExportSeriesStatus").Text;
             Stopwatch watch = Stopwatch.StartNew();
-            while (Find<Label>("lblExportMoviesStatus").Text != "Done ..." || Find<Label>("lblExportSeriesStatus").Text != "Done ...")
+            while (Running("lblExportMoviesStatus") || Running("lblExportSeriesStatus"))
             {
                 Assert.True(watch.Elapsed.TotalSeconds < 30, "the export did not finish");
                 Application.DoEvents();
@@ -146,6 +152,12 @@ namespace XMMExporter.Tests
             Assert.Equal("0", movies[1].Attributes["Rating"].Value);
             Assert.True(File.Exists(Path.Combine(_folder, "out", "XMMMoviesExport", "first.jpg")));
             Assert.Equal(2, Find<ProgressBar>("prbExportMovies").Value);
+            Assert.Equal("Done ...", Find<Label>("lblExportMoviesStatus").Text);
+
+            // Without Mapping.xml the worker fails, and the status says so.
+            File.Delete(Path.Combine(Application.StartupPath, "Mapping.xml"));
+            Export(Path.Combine(_folder, "movies.mdb"), Path.Combine(_folder, "out"));
+            Assert.StartsWith("Error: ", Find<Label>("lblExportMoviesStatus").Text);
         }
 
         [Fact]
@@ -221,6 +233,12 @@ namespace XMMExporter.Tests
             Assert.Equal(3, Count(tvSeries, "SELECT count(*) FROM Season"));
             Assert.Equal(5, Count(tvSeries, "SELECT count(*) FROM Local_Episodes"));
             Assert.Equal(5, Count(tvSeries, "SELECT count(*) FROM Online_Episodes"));
+            Assert.Equal("Done ...", Find<Label>("lblExportSeriesStatus").Text);
+
+            // A file that is no TV Series database fails the worker, and the status says so.
+            Find<TextBox>("txtMpTvSeriesDatabasePath").Text = movies;
+            Export(movies, "");
+            Assert.StartsWith("Error: ", Find<Label>("lblExportSeriesStatus").Text);
         }
     }
 }
