@@ -91,8 +91,9 @@ namespace XMMExporter.Tests
         /// <summary>
         /// Sets the boxes as the dialogs would, presses Export and waits until both workers are done.
         /// </summary>
+        /// <param name="fails">Whether a worker is to end in an error rather than "Done ...".</param>
         /// <returns>The movie and series statuses as they read right after the press.</returns>
-        private string Export(string movieDatabase, string output)
+        private string Export(string movieDatabase, string output, bool fails = false)
         {
             Find<TextBox>("txtEmmDatabase").Text = movieDatabase;
             Find<TextBox>("txtXmlExportLocation").Text = output;
@@ -105,6 +106,7 @@ namespace XMMExporter.Tests
                 Application.DoEvents();
                 Thread.Sleep(10);
             }
+            Assert.Equal(fails, (Find<Label>("lblExportMoviesStatus").Text + Find<Label>("lblExportSeriesStatus").Text).Contains("Error: "));
             return status;
         }
 
@@ -152,11 +154,10 @@ namespace XMMExporter.Tests
             Assert.Equal("0", movies[1].Attributes["Rating"].Value);
             Assert.True(File.Exists(Path.Combine(_folder, "out", "XMMMoviesExport", "first.jpg")));
             Assert.Equal(2, Find<ProgressBar>("prbExportMovies").Value);
-            Assert.Equal("Done ...", Find<Label>("lblExportMoviesStatus").Text);
 
             // Without Mapping.xml the worker fails, and the status says so.
             File.Delete(Path.Combine(Application.StartupPath, "Mapping.xml"));
-            Export(Path.Combine(_folder, "movies.mdb"), Path.Combine(_folder, "out"));
+            Export(Path.Combine(_folder, "movies.mdb"), Path.Combine(_folder, "out"), true);
             Assert.StartsWith("Error: ", Find<Label>("lblExportMoviesStatus").Text);
         }
 
@@ -233,11 +234,10 @@ namespace XMMExporter.Tests
             Assert.Equal(3, Count(tvSeries, "SELECT count(*) FROM Season"));
             Assert.Equal(5, Count(tvSeries, "SELECT count(*) FROM Local_Episodes"));
             Assert.Equal(5, Count(tvSeries, "SELECT count(*) FROM Online_Episodes"));
-            Assert.Equal("Done ...", Find<Label>("lblExportSeriesStatus").Text);
 
             // A file that is no TV Series database fails the worker, and the status says so.
             Find<TextBox>("txtMpTvSeriesDatabasePath").Text = movies;
-            Export(movies, "");
+            Export(movies, "", true);
             Assert.StartsWith("Error: ", Find<Label>("lblExportSeriesStatus").Text);
         }
     }
