@@ -484,10 +484,10 @@ namespace XMMExporter
                             
                                 nodeMovie = xmlAMC.CreateElement("Movie");
                                 
-                                foreach (XmlNode filedNode in mapping.SelectNodes("Mapping/Fields/Field"))
+                                foreach (XmlNode fieldNode in mapping.SelectNodes("Mapping/Fields/Field"))
                                 {
-                                    string input = filedNode.SelectSingleNode("Input").InnerText;
-                                    string output = filedNode.SelectSingleNode("Output").InnerText;
+                                    string input = fieldNode.SelectSingleNode("Input").InnerText;
+                                    string output = fieldNode.SelectSingleNode("Output").InnerText;
 
                                     if (input != String.Empty && output != String.Empty)
                                     {
@@ -497,13 +497,13 @@ namespace XMMExporter
                                             switch(input)
                                             {
                                                 case "Rating":
-                                                    double db = 0;
+                                                    double rating = 0;
                                                     // TryParse uses the current culture and leaves 0
                                                     // when parsing fails. XmlConvert then writes
                                                     // culture-invariant text, such as "7.5" rather than
                                                     // "7,5".
-                                                    double.TryParse(dr[input].ToString(), out db);
-                                                    text = XmlConvert.ToString(db);
+                                                    double.TryParse(dr[input].ToString(), out rating);
+                                                    text = XmlConvert.ToString(rating);
                                                     break;
                                                 case "Actors":
                                                     StringBuilder actorNames = new StringBuilder(150);
@@ -546,7 +546,7 @@ namespace XMMExporter
                                                             {
                                                                 // Setting i past the end ends the loop, and the
                                                                 // columns after the first empty one are ignored.
-                                                                i = str.Length;
+                                                                i = columnNames.Length;
                                                             }
                                                         }
                                                         if (sb.Length > 0)
