@@ -533,11 +533,10 @@ namespace XMMExporter
                                                         // values in order with ';'. The join stops at the
                                                         // first empty value, so values "x", "" and "z" give
                                                         // "x".
-                                                        string[] str = input.Split(';');
-                                                        for (int i = 0; i < str.Length; i++)
+                                                        string[] columnNames = input.Split(';');
+                                                        for (int i = 0; i < columnNames.Length; i++)
                                                         {
-                                                            string y = str[i];
-                                                            string s = dr[y].ToString();
+                                                            string s = dr[columnNames[i]].ToString();
                                                             if (s != String.Empty)
                                                             {
                                                                 sb.Append(s + ";"); //Multiple concat separated by ;
@@ -763,8 +762,8 @@ namespace XMMExporter
                             lDr["LocalEpisodeName"] = episodeName;
                             // The extension is the text after the last '.', and a name without a
                             // dot is taken whole.
-                            string[] temparray = episodeFileName.Split('.');
-                            lDr["ext"] = temparray[temparray.Length - 1];
+                            string[] fileNameParts = episodeFileName.Split('.');
+                            lDr["ext"] = fileNameParts[fileNameParts.Length - 1];
                             lDr["LocalImportProcessed"] = 1;
                             lDr["AvailableSubtitles"] = 0;
 
