@@ -48,7 +48,7 @@ namespace XMMExporter
             openFile.Filter = "mdb files (*.mdb)|*.mdb|All files (*.*)|*.*";
             openFile.Title = "Select a EMM database";
             String selFileName = String.Empty;
-            System.Windows.Forms.DialogResult dr = openFile.ShowDialog();
+            DialogResult dr = openFile.ShowDialog();
             if (dr == DialogResult.OK)
             {
                 selFileName = openFile.FileName;
@@ -68,7 +68,7 @@ namespace XMMExporter
             openFile.Filter = "db3 files (*.db3)|*.db3|All files (*.*)|*.*";
             openFile.Title = "Select the Media Portal Tv Series database";
             String selFileName = String.Empty;
-            System.Windows.Forms.DialogResult dr = openFile.ShowDialog();
+            DialogResult dr = openFile.ShowDialog();
             if (dr == DialogResult.OK)
             {
                 selFileName = openFile.FileName;
