@@ -295,15 +295,15 @@ namespace XMMExporter
 
                 if (ds != null)
                 {
-                    int rowNumber = ds.Tables[0].Rows.Count;
+                    int rowCount = ds.Tables[0].Rows.Count;
 
                     // The bar runs from 1 to the row count. Each reported row advances it by one
                     // step, so 40 movies take 40 steps to fill it.
                     prbExportMovies.Minimum = 1;
                     prbExportMovies.Step = 1;
-                    prbExportMovies.Maximum = rowNumber;
+                    prbExportMovies.Maximum = rowCount;
                     prbExportMovies.Value = prbExportMovies.Minimum;
-                    lblExportMoviesStatus.Text = String.Format("Exporting {0} movies ...", rowNumber);
+                    lblExportMoviesStatus.Text = String.Format("Exporting {0} movies ...", rowCount);
                 }
                 else
                 {
@@ -329,14 +329,14 @@ namespace XMMExporter
 
                 if (ds != null)
                 {
-                    int rowNumber = ds.Tables[0].Rows.Count;
+                    int rowCount = ds.Tables[0].Rows.Count;
 
                     // Same scheme as the movie bar, counting one step per episode row.
                     prbExportSeries.Minimum = 1;
                     prbExportSeries.Step = 1;
-                    prbExportSeries.Maximum = rowNumber;
+                    prbExportSeries.Maximum = rowCount;
                     prbExportSeries.Value = prbExportSeries.Minimum;
-                    lblExportSeriesStatus.Text = String.Format("Exporting {0} episodes ...", rowNumber);
+                    lblExportSeriesStatus.Text = String.Format("Exporting {0} episodes ...", rowCount);
                 }
                 else
                 {
