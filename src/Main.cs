@@ -567,9 +567,9 @@ namespace XMMExporter
                                             // element, so it must be a valid XML name. When two
                                             // fields share an Output, Append replaces the earlier
                                             // attribute with the later one.
-                                            XmlAttribute node = xmlAMC.CreateAttribute(output);
-                                            node.InnerText = text;
-                                            nodeMovie.Attributes.Append(node);
+                                            XmlAttribute attribute = xmlAMC.CreateAttribute(output);
+                                            attribute.InnerText = text;
+                                            nodeMovie.Attributes.Append(attribute);
                                         }
                                     }
                                 }
