@@ -514,11 +514,11 @@ namespace XMMExporter
                                                     string[] fullActorNames = dr[input].ToString().Split('§');
                                                     for (int i = 0; i<fullActorNames.Length; i++)
                                                     {
-                                                        string actorNameFilm = fullActorNames[i];
-                                                        if (actorNameFilm != String.Empty)
+                                                        string actorEntry = fullActorNames[i];
+                                                        if (actorEntry != String.Empty)
                                                         {
                                                             string[] actorSplit;
-                                                            actorSplit = actorNameFilm.Split('|');
+                                                            actorSplit = actorEntry.Split('|');
                                                             actorNames.Append(actorSplit[0]);
                                                             actorNames.Append(" (" + actorSplit[1] + ")|");
                                                         }
